@@ -65,6 +65,8 @@ public class GameManager : MonoBehaviour
     public void Reiniciar()
     {
         difficulty = 1;
+        points = 0;
+        UIManager.i.TMPPuntos.text = "Ronda " + points.ToString();
         UIManager.i.TMPDificultad.text = "Dificultad " + difficulty.ToString();
         timer.ChangeTimerDifficulty();
         succesAreaController.ChangeArea();

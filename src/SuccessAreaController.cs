@@ -28,6 +28,12 @@ public class SuccessAreaController : MonoBehaviour
             minArea = -200;
             maxArea = 122;
         }
+        else if (GameManager.i.difficulty == 1)
+        {
+            transform.localScale = new Vector2(10, 2.6f);
+            minArea = -200;
+            maxArea = 35;
+        }
     }
 
     private void OnTriggerStay(Collider other)

@@ -80,6 +80,7 @@ public class Timer : MonoBehaviour
             intermedio = false;
 
             GameManager.i.succesAreaController.gameObject.SetActive(false);
+            GameManager.i.succesAreaController.inArea = false;
 
             foreach (GameObject boton in GameManager.i.botones)
             {

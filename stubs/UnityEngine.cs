@@ -85,6 +85,8 @@ namespace UnityEngine
         static void Triggers()
         {
             List<BoxCollider> colliders = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<BoxCollider>()).ToList();
+            // As in Unity, a collider made inactive drops its overlaps with no OnTriggerExit.
+            touching.RemoveWhere(pair => !colliders.Contains(pair.Item1) || !colliders.Contains(pair.Item2));
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)

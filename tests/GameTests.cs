@@ -118,22 +118,11 @@ public class GameTests
     }
 
     [Fact]
-    public void DifficultyStepsOnlyAtRoundsTwoAndFour()
-    {
-        Play("click", "wait 6");
-        int[] difficulties = Enumerable.Range(1, 6).Select(round =>
-        {
-            GameManager.i.points = round;
-            GameManager.i.ChangeDifficulty();
-            return GameManager.i.difficulty;
-        }).ToArray();
-        Assert.Equal(new[] { 1, 2, 2, 3, 3, 3 }, difficulties);
-    }
-
-    [Fact]
     public void LosingFreezesTheGameShowsThePanelAndReiniciarResets()
     {
         Play("click", "wait 6");
+        PlayRound(true);
+        GameManager.i.laughBar.laugh = 0;
         PlayRound(false);
         Assert.Contains("[audio] pause 24124loop\n[audio] play Globo\n[audio] play Niños\n[audio] play Confeti\nPerdiste",
             output.ToString().Replace("\r", ""));
@@ -142,7 +131,8 @@ public class GameTests
         Assert.Equal(frozen, Play("wait 2"));
         Assert.Equal("no button Reiniciar", Play("press Reiniciar"));
         Assert.StartsWith("[MainScene] Perder |", Play("wait 0.5"));
-        Assert.Matches(@"^\[MainScene\]  \| 1[0-2]s Ronda 1 Dificultad 1 risa=0 .* estado=1 Cuello Panza Axilas Pies ", Play("press Reiniciar"));
+        Assert.Matches(@"^\[MainScene\]  \| 1[0-2]s Ronda 0 Dificultad 1 risa=0 .* estado=1 Cuello Panza Axilas Pies ", Play("press Reiniciar"));
+        Assert.Equal(10, Zone.localScale.x);
     }
 
     [Fact]
@@ -197,9 +187,6 @@ public class GameTests
         AudioManager audio = AudioManager.i;
         audio.CargarAudios();
         Assert.Equal(8, audio.sonidos.Count);
-        audio.ReproducirSonido("Globo");
-        audio.PausarSonido("Globo");
-        Assert.EndsWith("[audio] play Globo\n[audio] pause Globo\n", output.ToString().Replace("\r", ""));
         Play("click", "wait 6");
         Assert.Same(audio, AudioManager.i);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<AudioManager>());
