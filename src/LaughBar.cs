@@ -10,7 +10,6 @@ public class LaughBar : MonoBehaviour
     [SerializeField] private float minLaugh;
     [SerializeField] private GameObject girl;
     public float laugh;
-    float laughIncreaseFactor;
     Animator animatorGirl;
     [SerializeField] SuccessAreaController succesAreaController;
 
@@ -50,10 +49,9 @@ public class LaughBar : MonoBehaviour
     }
     public void IncreaseLaugh(float laughPoint)
     {
-        laughIncreaseFactor = laughPoint;
         if (laugh < maxLaugh)
         {
-            laugh += laughIncreaseFactor;
+            laugh += laughPoint;
             if (laugh > maxLaugh) laugh = maxLaugh;
         }
         else if (laugh > maxLaugh) laugh = maxLaugh;

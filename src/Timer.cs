@@ -12,7 +12,6 @@ public class Timer : MonoBehaviour
     bool intermedio = true;
     float minTime = 10;
     float maxTime = 12;
-    float tiempoSiguiente;
 
     private void Update()
     {
@@ -52,9 +51,8 @@ public class Timer : MonoBehaviour
     }
     public void ChangeTimerTime()
     {
-        tiempoSiguiente = Random.Range(minTime, maxTime);
+        time = Random.Range(minTime, maxTime);
         intermedio = true;
-        time = tiempoSiguiente;
     }
     void WonRound()
     {
