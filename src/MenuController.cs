@@ -39,7 +39,7 @@ public class MenuController : MonoBehaviour
     }
     void DesactivarActivarCanva()
     {
-        tutorial.gameObject.SetActive(true);
+        tutorial.SetActive(true);
 
     }
     void PasarEscena2()
